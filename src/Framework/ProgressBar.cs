@@ -1,0 +1,9 @@
+namespace Brarira.Framework
+{
+	public enum ProgressBar
+	{
+		Undefined,
+		Primary,
+		Secondary
+	}
+}

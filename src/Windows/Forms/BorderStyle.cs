@@ -1,0 +1,8 @@
+namespace Brarira.Windows.Forms
+{
+    public enum BorderStyle
+    {
+        FixedSingle,
+        Fixed3D
+    }
+}

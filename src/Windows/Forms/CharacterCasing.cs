@@ -1,0 +1,9 @@
+namespace Brarira.Windows.Forms
+{
+    public enum CharacterCasing
+    {
+        Lower,
+        Normal,
+        Upper
+    }
+}

@@ -1,0 +1,9 @@
+namespace Brarira.Windows.Forms
+{
+    public enum TextBoxStyle
+    {
+	    Text,
+	    Numeric,
+		PostCode
+    }
+}
