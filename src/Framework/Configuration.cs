@@ -139,15 +139,17 @@ namespace Brarira.Framework
       } //try
       catch
       {
-        // Configuration file is corrupt - delete it.
-        File.Delete(ConfigFileName);
+        // Configuration file is corrupt - delete it. The name is read once, as reading it again
+        // would create a blank file in its place.
+        string configFileName = ConfigFileName;
+        File.Delete(configFileName);
         
         // The recursion ends because the backup is moved away: a second failure finds no backup
         // and throws.
         if ( File.Exists(BackupConfigFileName) )
         {
           // Restore our back up configuration file.
-          File.Move(BackupConfigFileName, ConfigFileName);
+          File.Move(BackupConfigFileName, configFileName);
 
           // Recursively call this method to attempt to load the restored file.
           LoadSettings();

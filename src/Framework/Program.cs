@@ -44,7 +44,7 @@ namespace Brarira.Framework
 		{
 			get
 			{
-				return Path.GetDirectoryName(Assembly.GetName().CodeBase.ToString());
+				return Path.GetDirectoryName(new Uri(Assembly.GetName().CodeBase).LocalPath);
 			}
 		}
 

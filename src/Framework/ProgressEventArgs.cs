@@ -10,7 +10,7 @@ namespace Brarira.Framework
 	public class ProgressEventArgs : EventArgs
 	{
 		/// <summary>
-		/// ShowProgress in Progress replaces ProgressBar.None with the secondary bar in dual
+		/// ShowProgress in Progress replaces ProgressBar.Undefined with the secondary bar in dual
 		/// display, else with the primary.
 		/// </summary>
 		private ProgressBar _progressBar;

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
@@ -377,6 +378,66 @@ namespace Brarira.Framework.CE
 			                "installation package for help.", Title,
 			                MessageBoxButtons.OK, MessageBoxIcon.Information,
 			                MessageBoxDefaultButton.Button1);
+		}
+
+		/// <summary>
+		/// Startup check, called by the app's Main before Application.Run.
+		/// Returns false when the app must close.
+		/// </summary>
+		public static bool Initialize()
+		{
+			// Restore any saved registration
+			string registrationCode = GetSetting(REG_REGISTRATION_CODE);
+			if (_productId == 15) // NavStation Combo
+				SetRegistered(IsValidNavStationRegistration(registrationCode,
+				                                            RegistrationYear));
+			else
+				SetRegistered(registrationCode ==
+				              RegistrationCode(_productId, RegistrationYear));
+
+			DialogResult ret;
+			if (_requiresRegistration && !_isRegistered)
+			{
+				// The evaluation runs 30 days from the first start, kept under
+				// the product id
+				RegistryKey subkey =
+					Registry.CurrentUser.CreateSubKey(REG_EVALUATION_KEY);
+				string firstStart = (string)subkey.GetValue(_productId.ToString());
+				if (firstStart == null)
+				{
+					firstStart = DateTime.Today.ToString("yyyy-MM-dd");
+					subkey.SetValue(_productId.ToString(), firstStart);
+				}
+				subkey.Close();
+
+				int days = (DateTime.Today - DateTime.ParseExact(firstStart,
+					"yyyy-MM-dd", CultureInfo.InvariantCulture)).Days;
+				DaysLeft = Math.Max(30 - days, 0);
+
+				Forms.Disclaimer frmEvaluation = new Forms.Disclaimer();
+				ret = frmEvaluation.ShowRegister(DaysLeft);
+				frmEvaluation.Dispose();
+				if (ret == DialogResult.Retry)
+					ShowRegister();
+				else if (ret == DialogResult.Cancel)
+					return false;
+
+				if (!_isRegistered && DaysLeft == 0)
+					return false;
+			}
+
+			if (_disclaimerText != null)
+			{
+				Forms.Disclaimer frmDisclaimer = new Forms.Disclaimer();
+				ret = frmDisclaimer.ShowDisclaimer();
+				frmDisclaimer.Dispose();
+				if (ret == DialogResult.Retry)
+					ShowRegister();
+				else if (ret == DialogResult.Cancel)
+					return false;
+			}
+
+			return true;
 		}
 
 		public static void ShowRegister()

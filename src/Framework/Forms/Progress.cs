@@ -293,7 +293,7 @@ namespace Brarira.Framework.Forms
 
 			ProgressBar progressBar = e.ProgressBar;
 
-			if (progressBar == ProgressBar.None)
+			if (progressBar == ProgressBar.Undefined)
 				progressBar = _dualDisplay ? ProgressBar.Secondary : ProgressBar.Primary;
 
 			if (e.Reset)

@@ -71,8 +71,8 @@ namespace Brarira.Windows.Forms
 					case ActionButtonStyle.Down:
 						image = "Down";
 						break;
-					// Custome and any other value clear every name and load nothing. The custom
-					// setters ignore input unless Style is already Custome, so set Style first.
+					// Custom and any other value clear every name and load nothing. The custom
+					// setters ignore input unless Style is already Custom, so set Style first.
 					default:
 						this.hilightImage = string.Empty;
 						this.enabledImage = string.Empty;
@@ -95,7 +95,7 @@ namespace Brarira.Windows.Forms
 		{
 			set 
 			{
-				if(this.style != ActionButtonStyle.Custome) return;
+				if(this.style != ActionButtonStyle.Custom) return;
 				this.hilightImage = value;
 			}
 		}
@@ -104,7 +104,7 @@ namespace Brarira.Windows.Forms
 		{
 			set 
 			{
-				if(this.style != ActionButtonStyle.Custome) return;
+				if(this.style != ActionButtonStyle.Custom) return;
 				this.enabledImage = value;
 				if(this.Enabled)
 					LoadImage(this.enabledImage);
@@ -115,7 +115,7 @@ namespace Brarira.Windows.Forms
 		{
 			set 
 			{
-				if(this.style != ActionButtonStyle.Custome) return;
+				if(this.style != ActionButtonStyle.Custom) return;
 				this.disabledImage = value;
 				if(!this.Enabled)
 					LoadImage(this.disabledImage);
@@ -128,14 +128,14 @@ namespace Brarira.Windows.Forms
 		public string PressedImage
 		{
 			set{
-				if(this.style != ActionButtonStyle.Custome) return;
+				if(this.style != ActionButtonStyle.Custom) return;
 				this.pressedImage = value;
 			}
 		}
 
 		/// <summary>
 		/// A missing or unreadable resource is swallowed and the previous picture stays. For
-		/// Custome the name must be the full manifest resource name in Program.Assembly. Preset
+		/// Custom the name must be the full manifest resource name in Program.Assembly. Preset
 		/// styles skip empty names.
 		/// </summary>
 		private void LoadImage(string imageName)
@@ -143,7 +143,7 @@ namespace Brarira.Windows.Forms
 			
 			try
 			{
-				if(this.Style == ActionButtonStyle.Custome)
+				if(this.Style == ActionButtonStyle.Custom)
 				{
 					Assembly assembly = Program.Assembly;
 

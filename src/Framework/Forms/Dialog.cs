@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace Brarira.Framework.Forms
+{
+	/// <summary>
+	/// Base form of the framework's dialogs
+	/// </summary>
+	public class Dialog : Form
+	{
+	}
+}
