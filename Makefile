@@ -1,7 +1,7 @@
-# Builds the library, its device stand-ins and its tests; `make run` starts the example app.
+# Builds the library, its device stand-ins, the example app and the tests; `make run` starts the example app.
 STUBS = bin/libcoredll.so bin/libBthUtil.so
 export LD_LIBRARY_PATH := $(CURDIR)/bin:$(LD_LIBRARY_PATH)
-# Without a display of its own, Windows Forms runs on a virtual one.
+# Windows Forms needs a display: the tests get a virtual one, and so does the app without DISPLAY.
 X = $(if $(DISPLAY),,xvfb-run -a)
 
 all: $(STUBS)
@@ -16,7 +16,8 @@ bin/libBthUtil.so: stubs/bthutil.c
 	gcc -shared -fPIC -o $@ $<
 
 test: $(STUBS)
-	$(X) dotnet test tests
+	dotnet build example
+	xvfb-run -a dotnet test tests
 
 run: $(STUBS)
 	dotnet build example

@@ -405,7 +405,8 @@ namespace Brarira.Framework.CE
 				string firstStart = (string)subkey.GetValue(_productId.ToString());
 				if (firstStart == null)
 				{
-					firstStart = DateTime.Today.ToString("yyyy-MM-dd");
+					firstStart = DateTime.Today.ToString("yyyy-MM-dd",
+					                                     CultureInfo.InvariantCulture);
 					subkey.SetValue(_productId.ToString(), firstStart);
 				}
 				subkey.Close();
