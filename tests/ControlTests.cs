@@ -210,7 +210,10 @@ namespace Brarira.Tests
 		public void HeaderClickSortsNumbersAndTheNextClickFlips()
 		{
 			ClickList list = Rows();
+			int clicks = 0;
+			list.ColumnClick += delegate { clicks++; };
 			list.ClickHeader(1);
+			Assert.Equal(1, clicks);
 			Assert.Equal(new[] { "2", "9", "10" }, Column(list, 1));
 			list.ClickHeader(1);
 			Assert.Equal(new[] { "10", "9", "2" }, Column(list, 1));
@@ -224,6 +227,11 @@ namespace Brarira.Tests
 			Assert.Equal(new[] { "a", "c", "b" }, Column(list, 0));
 			list.ClickHeader(0);
 			Assert.Equal(new[] { "a", "b", "c" }, Column(list, 0));
+			// A row without the column's sub-item sorts as empty text.
+			((ColumnHeader)list.Columns[1]).SortMode = ListView.SortMode.Text;
+			list.Items.Add(new ListViewItem("d"));
+			list.ClickHeader(1);
+			Assert.Equal(new[] { "d", "b", "c", "a" }, Column(list, 0));
 		}
 
 		[Fact]
@@ -269,6 +277,13 @@ namespace Brarira.Tests
 			Assert.Equal(frame, bitmap.GetPixel(0, 40).ToArgb());
 			Assert.Equal(frame, bitmap.GetPixel(4, middle).ToArgb());
 			Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(10, middle).ToArgb());
+		}
+
+		[Fact]
+		public void HWndIsTheBoxsOwnWindow()
+		{
+			GroupBox box = new GroupBox();
+			Assert.Equal(box.Handle, box.hWnd);
 		}
 
 		[Fact]

@@ -252,6 +252,7 @@ namespace Brarira.Framework.Forms
 			btnCancel.Top = dualDisplay ? 100 : 64;
 
 			_isCancelled = false;
+			btnCancel.Enabled = true;
 			Text = caption;
 
 			// The dialog is shown and painted before the timer is enabled, so Start runs with the

@@ -143,6 +143,7 @@ namespace Brarira.Windows.Forms
 			
 			try
 			{
+				Image oldImage = this.Image;
 				if(this.Style == ActionButtonStyle.Custom)
 				{
 					Assembly assembly = Program.Assembly;
@@ -157,6 +158,9 @@ namespace Brarira.Windows.Forms
 						this.Image = new Bitmap(Assembly.GetExecutingAssembly().GetManifestResourceStream(path));
 					}
 				}
+				// The replaced picture was made here, so it is freed once the new one shows.
+				if(oldImage != null && oldImage != this.Image)
+					oldImage.Dispose();
 			}
 			catch
 			{

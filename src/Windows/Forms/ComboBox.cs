@@ -104,9 +104,9 @@ namespace Brarira.Windows.Forms
             this.SelectedIndex = i;
             return;
           }
-
-          this.SelectedIndex = -1;
         }
+
+        this.SelectedIndex = -1;
       }
     }
 
@@ -135,9 +135,9 @@ namespace Brarira.Windows.Forms
             this.SelectedIndex = i;
             return;
           }
-
-          this.SelectedIndex = -1;
         }
+
+        this.SelectedIndex = -1;
       }
     }
     #endregion

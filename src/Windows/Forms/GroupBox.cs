@@ -30,15 +30,29 @@ namespace Brarira.Windows.Forms
     public GroupBox()
     {
       brushText = new SolidBrush(this.ForeColor);
-      this.Capture = false;
+      this.Capture = true;
 			// hWnd returns this value, read once at construction.
 			this.m_hWnd = GetCapture();
+      this.Capture = false;
     }
 
     ~GroupBox()
     {
       // Releases the text brush created in the constructor.
       this.brushText.Dispose();
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+      // Closing the form disposes this control and skips the finalizer, so the brush goes here too.
+      if (disposing)
+      {
+        this.brushText.Dispose();
+        this.penBorderSingle.Dispose();
+        this.penBorder3DDark.Dispose();
+        this.penBorder3DLight.Dispose();
+      }
+      base.Dispose(disposing);
     }
 
     /// <summary>

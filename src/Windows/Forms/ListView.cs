@@ -49,6 +49,7 @@ namespace Brarira.Windows.Forms
       }
 
       EndUpdate();
+      base.OnColumnClick(e);
     }
 
     // SortWrapper is a private class for
@@ -76,7 +77,8 @@ namespace Brarira.Windows.Forms
 
       internal string Text
       {
-        get { return _item.SubItems[_columnIndex].Text; }
+        // A row with fewer sub-items than columns has empty text there.
+        get { return _columnIndex < _item.SubItems.Count ? _item.SubItems[_columnIndex].Text : string.Empty; }
       }
 
       internal DateTime DateTimeValue
