@@ -106,7 +106,7 @@ namespace Brarira.Framework
         {
           // Load the config file through a text reader that resolves no external resources.
           XmlDocument xmlDocument = new XmlDocument();
-          XmlTextReader xmlTextReader = new XmlTextReader((Stream)fs);
+          XmlTextReader xmlTextReader = new XmlTextReader(fs);
           // No resolver, so no external DTDs or entities are fetched while loading.
           xmlTextReader.XmlResolver = null;
           xmlDocument.Load(xmlTextReader);

@@ -30,9 +30,7 @@ namespace Brarira.Web
 			// A null strSrc makes GetBytes throw ArgumentNullException.
 			byte[] b = utf8.GetBytes(strSrc);
 			MemoryStream outputStream = new MemoryStream();
-			int count;
-			count = b.Length;
-			for (int i = 0; i < count; i++)
+			for (int i = 0; i < b.Length; i++)
 			{
 				// Each UTF-8 byte is read as a char, so bytes 0x80 to 0xFF fall under c > 'z' and
 				// are always escaped.
@@ -42,9 +40,9 @@ namespace Brarira.Web
 					|| c < 'A' && c > '9' || c > 'Z' && c < 'a' && c != '_' || c > 'z')
 				{
 					outputStream.WriteByte((byte)'%');
-					int t = ((int)c) >> 4;
+					int t = c >> 4;
 					outputStream.WriteByte((byte)hex[t]);
-					t = ((int)c) & 0xf;
+					t = c & 0xf;
 					outputStream.WriteByte((byte)hex[t]);
 				}
 				else

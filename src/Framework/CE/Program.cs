@@ -249,7 +249,7 @@ namespace Brarira.Framework.CE
 			return resized;
 		}
 
-		public new static Bitmap GetResourceImage(string imageFileName)
+		public static Bitmap GetResourceImage(string imageFileName)
 		{
 			try
 			{
@@ -305,12 +305,11 @@ namespace Brarira.Framework.CE
 					throw new ApplicationException("Error getting Bluetooth " +
 					                               "mode: " + err.ToString());
 
-				return (BluetoothRadioMode)(int)mode;
+				return (BluetoothRadioMode)mode;
 			}
 			set
 			{
-				uint mode = (uint)(int)value;
-				int err = BthSetMode(mode);
+				int err = BthSetMode((uint)value);
 				if (err != 0)
 					throw new ApplicationException("Error setting Bluetooth " +
 					                               "mode: " + err.ToString());

@@ -146,9 +146,7 @@ namespace Brarira.Windows.Forms
 				Image oldImage = this.Image;
 				if(this.Style == ActionButtonStyle.Custom)
 				{
-					Assembly assembly = Program.Assembly;
-
-					this.Image = new Bitmap(assembly.GetManifestResourceStream(imageName));
+					this.Image = new Bitmap(Program.Assembly.GetManifestResourceStream(imageName));
 				}
 				else
 				{

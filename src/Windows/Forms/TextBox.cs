@@ -172,12 +172,10 @@
 				switch (_characterCasing)
 				{
 					case CharacterCasing.Upper:
-						char cUpper = Char.ToUpper(e.KeyChar);
-						charToAdd = cUpper.ToString();
+						charToAdd = Char.ToUpper(e.KeyChar).ToString();
 						break;
 					case CharacterCasing.Lower:
-						char cLower = Char.ToLower(e.KeyChar);
-						charToAdd = cLower.ToString();
+						charToAdd = Char.ToLower(e.KeyChar).ToString();
 						break;
 				}
 				int selectionStart = this.SelectionStart;
