@@ -165,7 +165,7 @@ namespace Brarira.Windows.Forms
 			}
 		}
 
-		#region ovveride inheritted methods
+		#region override inherited methods
 		/// <summary>
 		/// The pressed picture shows only while enabled, so a disabled button keeps its disabled
 		/// picture.

@@ -6,7 +6,6 @@ namespace Brarira.Windows.Forms
 {
   /// <summary>
   /// Container that draws its caption at the top left, with the border broken around the text.
-  /// BorderStyle.None draws the text only.
   /// </summary>
   public class GroupBox : ContainerControl
   {
